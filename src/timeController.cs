@@ -1,0 +1,207 @@
+using System;
+using System.Collections.Generic;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+/// <summary>
+/// Drives the per-level countdown, advances scenes when it runs out, and records the score after
+/// the last level.
+/// </summary>
+[Serializable]
+public class timeController : MonoBehaviour
+{
+	public int runtimeInSeconds;
+
+	public string playername;
+
+	public GUISkin theme;
+
+	public int secondsPerLevel;
+
+	private int timeLeft;
+
+	public timeController()
+	{
+		// Default countdown length. A value set in the Inspector replaces it when the component is
+		// deserialized.
+		secondsPerLevel = 20;
+	}
+
+	public virtual void Start()
+	{
+		playername = PlayerPrefs.GetString("HScoreName");
+	}
+
+	public virtual void Update()
+	{
+		runtimeInSeconds = (int)Time.time;
+		// Elapsed time is truncated before subtracting. With 20 seconds per level, 19.7 s gives 1
+		// left and 20.0 s gives 0, so the level changes on the first frame at or after 20 s.
+		timeLeft = (int)(secondsPerLevel - (int)Time.timeSinceLevelLoad);
+		// Scene index 0 never counts down. Only scenes 1 and up advance on their own.
+		if (Application.loadedLevel > 0)
+		{
+			if (timeLeft < 1)
+			{
+				// Called every frame while timeLeft stays below 1, until the scene load takes
+				// effect.
+				LoadNextLevel();
+			}
+		}
+	}
+
+	public virtual void Win()
+	{
+		// The top-five table is updated before the per-player record. Then scene 0 is loaded and
+		// this component is removed.
+		AddScore(playername, sphereController.ballonsPopped);
+		SaveScore();
+		Application.LoadLevel(0);
+		UnityEngine.Object.Destroy(this);
+	}
+
+	public static void SaveScore()
+	{
+		string[] names = PlayerPrefsX.GetStringArray("Names");
+		List<int> scores = new List<int>();
+		int score = sphereController.ballonsPopped;
+		string currentName = PlayerPrefs.GetString("playername");
+		int nameFound = 0;
+		int index = 0;
+		print(currentName);
+		print(RuntimeServices.op_Addition("Size of listofnames ", names.Length));
+		// An empty name skips both the name list and the per-player score.
+		if (currentName != string.Empty)
+		{
+			int highScore = 0;
+			string[] savedNames = PlayerPrefsX.GetStringArray("Names");
+			int i = 0;
+			for (int length = savedNames.Length; i < length; i = checked(i + 1))
+			{
+				if (savedNames[i] == currentName)
+				{
+					nameFound = 1;
+				}
+			}
+			if (nameFound == 0)
+			{
+				// The first name creates a one-element list. Later names are copied into an array
+				// one slot longer, with the new name in the last slot.
+				if (names.Length == 0)
+				{
+					print("length is 0 so I created a new array..");
+					names = new string[1];
+					names[0] = currentName;
+					PlayerPrefsX.SetStringArray("Names", names);
+				}
+				else if (names.Length > 0)
+				{
+					string[] newNames = new string[checked(names.Length + 1)];
+					string[] oldNames = names;
+					int j = 0;
+					for (int length2 = oldNames.Length; j < length2; j = checked(j + 1))
+					{
+						newNames[index] = oldNames[j];
+						index = checked(index + 1);
+					}
+					newNames[index] = currentName;
+					print("length is not 0 so I created another one");
+					PlayerPrefsX.SetStringArray("Names", newNames);
+				}
+			}
+			if (PlayerPrefs.HasKey("playername"))
+			{
+				highScore = 0;
+				scores.Add(score);
+				int[] savedScores = PlayerPrefsX.GetIntArray(currentName);
+				int l = 0;
+				for (int length3 = savedScores.Length; l < length3; l = checked(l + 1))
+				{
+					// Keeps only the last stored element, not the largest.
+					highScore = savedScores[l];
+				}
+				if (score > highScore)
+				{
+					print(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Saved ", sphereController.ballonsPopped), " in array as high score..."));
+					// Replaces the player's array with a single element holding this run's score.
+					PlayerPrefsX.SetIntArray(currentName, scores.ToArray());
+				}
+			}
+		}
+	}
+
+	public virtual void OnDestroy()
+	{
+	}
+
+	public virtual void LoadNextLevel()
+	{
+		// Scenes 1 to 3 chain forward. Time running out in scene 3 ends the game.
+		if (Application.loadedLevel < 3)
+		{
+			Application.LoadLevel(checked(Application.loadedLevel + 1));
+		}
+		else
+		{
+			Win();
+		}
+	}
+
+	/// <summary>
+	/// Inserts into five ranked slots, HScore0 to HScore4. A beaten entry is carried down to the
+	/// next slot. Example: slots hold 9 and 5, and 7 arrives. Slot 1 becomes 7, and the 5 moves
+	/// into slot 2.
+	/// </summary>
+	public virtual void AddScore(string name, int score)
+	{
+		int index = default(int);
+		int currentScore = default(int);
+		string currentName = default(string);
+		int oldScore = default(int);
+		string oldName = default(string);
+		currentScore = score;
+		currentName = name;
+		index = 0;
+		while (index < 5)
+		{
+			if (PlayerPrefs.HasKey(RuntimeServices.op_Addition("HScore", index)))
+			{
+				// Strict comparison, so an equal score stays below the existing entry.
+				if (PlayerPrefs.GetInt(RuntimeServices.op_Addition("HScore", index)) < currentScore)
+				{
+					oldScore = PlayerPrefs.GetInt(RuntimeServices.op_Addition("HScore", index));
+					oldName = PlayerPrefs.GetString(RuntimeServices.op_Addition("HScoreName", index));
+					PlayerPrefs.SetInt(RuntimeServices.op_Addition("HScore", index), currentScore);
+					PlayerPrefs.SetString(RuntimeServices.op_Addition("HScoreName", index), currentName);
+					currentScore = oldScore;
+					currentName = oldName;
+				}
+			}
+			else
+			{
+				PlayerPrefs.SetInt(RuntimeServices.op_Addition("HScore", index), currentScore);
+				PlayerPrefs.SetString(RuntimeServices.op_Addition("HScoreName", index), currentName);
+				// After an empty slot is filled, zero and an empty name are carried on, so every
+				// later empty slot is filled with them too.
+				currentScore = 0;
+				currentName = string.Empty;
+			}
+			checked
+			{
+				index++;
+			}
+		}
+	}
+
+	public virtual void OnGUI()
+	{
+		GUI.skin = theme;
+		GUI.Label(new Rect(10f, 10f, 400f, 50f), RuntimeServices.op_Addition("Name ", playername));
+		GUI.Label(new Rect(400f, 10f, 400f, 50f), RuntimeServices.op_Addition("Time ", timeLeft));
+		GUI.Label(new Rect(800f, 10f, 400f, 50f), RuntimeServices.op_Addition("Score ", sphereController.ballonsPopped));
+	}
+
+	public virtual void Main()
+	{
+	}
+}
