@@ -65,7 +65,7 @@ public class timeController : MonoBehaviour
 		string[] names = PlayerPrefsX.GetStringArray("Names");
 		List<int> scores = new List<int>();
 		int score = sphereController.ballonsPopped;
-		string currentName = PlayerPrefs.GetString("playername");
+		string currentName = PlayerPrefs.GetString("HScoreName");
 		int nameFound = 0;
 		int index = 0;
 		print(currentName);
@@ -109,7 +109,7 @@ public class timeController : MonoBehaviour
 					PlayerPrefsX.SetStringArray("Names", newNames);
 				}
 			}
-			if (PlayerPrefs.HasKey("playername"))
+			if (PlayerPrefs.HasKey("HScoreName"))
 			{
 				highScore = 0;
 				scores.Add(score);
