@@ -235,7 +235,7 @@ namespace UnityEngine
 	{
 		public float orthographicSize = 5;
 
-		public static Camera main { get { return Engine.Components<Camera>().FirstOrDefault(); } }
+		public static Camera main { get { return Engine.scene.Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null); } }
 		public static Camera mainCamera { get { return main; } }
 
 		float pixelsPerUnit { get { return Screen.height / (2 * orthographicSize); } }
@@ -406,7 +406,7 @@ namespace UnityEngine
 		public static void Frame(float deltaTime)
 		{
 			Time.time += deltaTime;
-			foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.started))
+			foreach (MonoBehaviour behaviour in Components<MonoBehaviour>().Where(b => !b.started))
 			{
 				behaviour.started = true;
 				Send(behaviour, "Start");
@@ -483,11 +483,9 @@ namespace UnityEngine
 
 		internal static List<T> Components<T>() { return scene.SelectMany(o => o.components).OfType<T>().ToList(); }
 
-		static List<MonoBehaviour> Behaviours() { return Components<MonoBehaviour>(); }
-
 		static void SendAll(string methodName)
 		{
-			foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.started))
+			foreach (MonoBehaviour behaviour in Components<MonoBehaviour>().Where(b => b.started))
 				Send(behaviour, methodName);
 		}
 
