@@ -23,13 +23,13 @@ public class BirdGenerator : MonoBehaviour
 
     public virtual void Start()
     {
+        cubeposition = transform.position.x;
         generateAlien();
         amountToMoveH = 6;
         movedownsteps = 0;
         boolRight = false;
         boolLeft = true;
         boolDown = false;
-        cubeposition = transform.position.x;
     }
 
     public virtual void generateAlien()
@@ -46,8 +46,7 @@ public class BirdGenerator : MonoBehaviour
             }
         }
 
-        // Start calls this before it sets cubeposition, so the field still holds 0 here and the
-        // width equals lastobjectpos: 3*8-1 = 23.
+        // Start sets cubeposition first, so the width runs from the generator's x to the last bird.
         gameobjectwidth = lastobjectpos - cubeposition;
     }
 

@@ -16,7 +16,7 @@ public class CannonController : MonoBehaviour {
 
 	/// <summary>
 	/// The first LoadLevel only takes effect at the end of the frame, so the DontDestroyOnLoad
-	/// calls still reach objects in the current scene, and scene 3 is the one that ends up loaded.
+	/// calls still reach objects in the current scene, and scene i is the one that ends up loaded.
 	/// </summary>
 	public virtual void changeLevel(int i) {
 		Application.LoadLevel (i);
@@ -24,7 +24,7 @@ public class CannonController : MonoBehaviour {
 		GameObject[] balls = GameObject.FindGameObjectsWithTag ("balloon");
 		foreach (GameObject ball in balls)
 			UnityEngine.Object.DontDestroyOnLoad (ball);
-		Application.LoadLevel (3);
+		Application.LoadLevel (i);
 	}
 	
 	public virtual void FixedUpdate () {

@@ -187,6 +187,21 @@ public class GameTests
 	}
 
 	[Fact]
+	public void BirdRowStartedOffCentreTurnsWhenItsLastBirdReachesTheRightEdge()
+	{
+		Run("type Ann", "click New Game!", "wait 0.01");
+		Find<BirdGenerator>().transform.position = new Vector3(5, 0, 5);
+		Run("wait 4");
+		Transform last = Engine.scene.Last(o => o.GetComponent<BirdController>() != null).transform;
+		float right = last.position.x;
+		for (int i = 0; i < 40; i++) {
+			Run("wait 0.1");
+			right = System.Math.Max(right, last.position.x);
+		}
+		Assert.InRange(right, 17, 18.5f);
+	}
+
+	[Fact]
 	public void ShotPopsABalloonAndScoresButNotABird()
 	{
 		Play();
@@ -208,9 +223,11 @@ public class GameTests
 		GameObject cannon = Find<CannonController>().gameObject;
 		GameObject balloon = Balloons()[0];
 		balloon.transform.position = new Vector3(0, 0, 5);
-		Run("send changeLevel 2", "wait 0.05");
+		Run("send changeLevel 3", "wait 0.05");
 		Assert.Equal(3, Application.loadedLevel);
 		Assert.Contains(cannon, Engine.scene);
 		Assert.Contains(balloon, Engine.scene);
+		Run("send changeLevel 2", "wait 0.05");
+		Assert.Equal(2, Application.loadedLevel);
 	}
 }
