@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -69,7 +68,7 @@ public class timeController : MonoBehaviour
 		int nameFound = 0;
 		int index = 0;
 		print(currentName);
-		print(RuntimeServices.op_Addition("Size of listofnames ", names.Length));
+		print("Size of listofnames " + names.Length);
 		// An empty name skips both the name list and the per-player score.
 		if (currentName != string.Empty)
 		{
@@ -122,7 +121,7 @@ public class timeController : MonoBehaviour
 				}
 				if (score > highScore)
 				{
-					print(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Saved ", sphereController.ballonsPopped), " in array as high score..."));
+					print("Saved " + sphereController.ballonsPopped + " in array as high score...");
 					// Replaces the player's array with a single element holding this run's score.
 					PlayerPrefsX.SetIntArray(currentName, scores.ToArray());
 				}
@@ -164,23 +163,23 @@ public class timeController : MonoBehaviour
 		index = 0;
 		while (index < 5)
 		{
-			if (PlayerPrefs.HasKey(RuntimeServices.op_Addition("HScore", index)))
+			if (PlayerPrefs.HasKey("HScore" + index))
 			{
 				// Strict comparison, so an equal score stays below the existing entry.
-				if (PlayerPrefs.GetInt(RuntimeServices.op_Addition("HScore", index)) < currentScore)
+				if (PlayerPrefs.GetInt("HScore" + index) < currentScore)
 				{
-					oldScore = PlayerPrefs.GetInt(RuntimeServices.op_Addition("HScore", index));
-					oldName = PlayerPrefs.GetString(RuntimeServices.op_Addition("HScoreName", index));
-					PlayerPrefs.SetInt(RuntimeServices.op_Addition("HScore", index), currentScore);
-					PlayerPrefs.SetString(RuntimeServices.op_Addition("HScoreName", index), currentName);
+					oldScore = PlayerPrefs.GetInt("HScore" + index);
+					oldName = PlayerPrefs.GetString("HScoreName" + index);
+					PlayerPrefs.SetInt("HScore" + index, currentScore);
+					PlayerPrefs.SetString("HScoreName" + index, currentName);
 					currentScore = oldScore;
 					currentName = oldName;
 				}
 			}
 			else
 			{
-				PlayerPrefs.SetInt(RuntimeServices.op_Addition("HScore", index), currentScore);
-				PlayerPrefs.SetString(RuntimeServices.op_Addition("HScoreName", index), currentName);
+				PlayerPrefs.SetInt("HScore" + index, currentScore);
+				PlayerPrefs.SetString("HScoreName" + index, currentName);
 				// After an empty slot is filled, zero and an empty name are carried on, so every
 				// later empty slot is filled with them too.
 				currentScore = 0;
@@ -196,9 +195,9 @@ public class timeController : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		GUI.skin = theme;
-		GUI.Label(new Rect(10f, 10f, 400f, 50f), RuntimeServices.op_Addition("Name ", playername));
-		GUI.Label(new Rect(400f, 10f, 400f, 50f), RuntimeServices.op_Addition("Time ", timeLeft));
-		GUI.Label(new Rect(800f, 10f, 400f, 50f), RuntimeServices.op_Addition("Score ", sphereController.ballonsPopped));
+		GUI.Label(new Rect(10f, 10f, 400f, 50f), "Name " + playername);
+		GUI.Label(new Rect(400f, 10f, 400f, 50f), "Time " + timeLeft);
+		GUI.Label(new Rect(800f, 10f, 400f, 50f), "Score " + sphereController.ballonsPopped);
 	}
 
 	public virtual void Main()
