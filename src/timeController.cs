@@ -15,16 +15,9 @@ public class timeController : MonoBehaviour
 
 	public GUISkin theme;
 
-	public int secondsPerLevel;
+	public int secondsPerLevel = 20;
 
 	private int timeLeft;
-
-	public timeController()
-	{
-		// Default countdown length. A value set in the Inspector replaces it when the component is
-		// deserialized.
-		secondsPerLevel = 20;
-	}
 
 	public virtual void Start()
 	{
@@ -36,7 +29,7 @@ public class timeController : MonoBehaviour
 		runtimeInSeconds = (int)Time.time;
 		// Elapsed time is truncated before subtracting. With 20 seconds per level, 19.7 s gives 1
 		// left and 20.0 s gives 0, so the level changes on the first frame at or after 20 s.
-		timeLeft = (int)(secondsPerLevel - (int)Time.timeSinceLevelLoad);
+		timeLeft = secondsPerLevel - (int)Time.timeSinceLevelLoad;
 		// Scene index 0 never counts down. Only scenes 1 and up advance on their own.
 		if (Application.loadedLevel > 0)
 		{
@@ -74,8 +67,7 @@ public class timeController : MonoBehaviour
 		{
 			int highScore = 0;
 			string[] savedNames = PlayerPrefsX.GetStringArray("Names");
-			int i = 0;
-			for (int length = savedNames.Length; i < length; i = checked(i + 1))
+			for (int i = 0; i < savedNames.Length; i++)
 			{
 				if (savedNames[i] == currentName)
 				{
@@ -95,13 +87,11 @@ public class timeController : MonoBehaviour
 				}
 				else if (names.Length > 0)
 				{
-					string[] newNames = new string[checked(names.Length + 1)];
-					string[] oldNames = names;
-					int j = 0;
-					for (int length2 = oldNames.Length; j < length2; j = checked(j + 1))
+					string[] newNames = new string[names.Length + 1];
+					for (int j = 0; j < names.Length; j++)
 					{
-						newNames[index] = oldNames[j];
-						index = checked(index + 1);
+						newNames[index] = names[j];
+						index++;
 					}
 					newNames[index] = currentName;
 					print("length is not 0 so I created another one");
@@ -113,8 +103,7 @@ public class timeController : MonoBehaviour
 				highScore = 0;
 				scores.Add(score);
 				int[] savedScores = PlayerPrefsX.GetIntArray(currentName);
-				int l = 0;
-				for (int length3 = savedScores.Length; l < length3; l = checked(l + 1))
+				for (int l = 0; l < savedScores.Length; l++)
 				{
 					// Keeps only the last stored element, not the largest.
 					highScore = savedScores[l];
@@ -138,7 +127,7 @@ public class timeController : MonoBehaviour
 		// Scenes 1 to 3 chain forward. Time running out in scene 3 ends the game.
 		if (Application.loadedLevel < 3)
 		{
-			Application.LoadLevel(checked(Application.loadedLevel + 1));
+			Application.LoadLevel(Application.loadedLevel + 1);
 		}
 		else
 		{
@@ -153,14 +142,11 @@ public class timeController : MonoBehaviour
 	/// </summary>
 	public virtual void AddScore(string name, int score)
 	{
-		int index = default(int);
-		int currentScore = default(int);
-		string currentName = default(string);
-		int oldScore = default(int);
-		string oldName = default(string);
-		currentScore = score;
-		currentName = name;
-		index = 0;
+		int currentScore = score;
+		string currentName = name;
+		int oldScore;
+		string oldName;
+		int index = 0;
 		while (index < 5)
 		{
 			if (PlayerPrefs.HasKey("HScore" + index))
@@ -185,10 +171,7 @@ public class timeController : MonoBehaviour
 				currentScore = 0;
 				currentName = string.Empty;
 			}
-			checked
-			{
-				index++;
-			}
+			index++;
 		}
 	}
 
