@@ -24,9 +24,7 @@ public class MainMenuScript : MonoBehaviour {
 	public virtual void OnGUI () {
 		
 		float xPos;
-		xPos = new float();
 		float yPos;
-		yPos = new float();
 		
 		// transform Given Transform-object local-to-screen space
 		xPos = Camera.main.WorldToScreenPoint (new Vector3(0,0,0)).x;
