@@ -42,10 +42,10 @@ public class BallController : MonoBehaviour {
 		if (hit == false) {
 			// The bottom third matches neither branch, so the balloon keeps whatever material it
 			// already has there.
-			if (Camera.mainCamera.WorldToScreenPoint (transform.position).y > (2 * screenHeightThird)) {
+			if (Camera.main.WorldToScreenPoint (transform.position).y > (2 * screenHeightThird)) {
 				renderer.material = ballonMaterials [0];
 				color = 1; // green
-			} else if (Camera.mainCamera.WorldToScreenPoint (transform.position).y > screenHeightThird) {
+			} else if (Camera.main.WorldToScreenPoint (transform.position).y > screenHeightThird) {
 				renderer.material = ballonMaterials [1];
 				color = 2; // yellow
 			}
@@ -61,7 +61,7 @@ public class BallController : MonoBehaviour {
 	public virtual void OnBecameInvisible() {
 		Destroy(this.gameObject); // destroys the ballon when we cannot see it (out of the bounds of the camera
 	}
-	public virtual void OnBecameVisble(){
+	public virtual void OnBecameVisible(){
 
 	}
 }

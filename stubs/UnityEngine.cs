@@ -236,7 +236,6 @@ namespace UnityEngine
 		public float orthographicSize = 5;
 
 		public static Camera main { get { return Engine.scene.Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null); } }
-		public static Camera mainCamera { get { return main; } }
 
 		float pixelsPerUnit { get { return Screen.height / (2 * orthographicSize); } }
 
