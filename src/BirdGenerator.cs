@@ -24,7 +24,7 @@ public class BirdGenerator : MonoBehaviour
     public virtual void Start()
     {
         cubeposition = transform.position.x;
-        generateAlien();
+        generateBirds();
         amountToMoveH = 6;
         movedownsteps = 0;
         boolRight = false;
@@ -32,7 +32,7 @@ public class BirdGenerator : MonoBehaviour
         boolDown = false;
     }
 
-    public virtual void generateAlien()
+    public virtual void generateBirds()
     {
         for (int i = 0; i < 9; i++)
         {
@@ -52,7 +52,6 @@ public class BirdGenerator : MonoBehaviour
 
     public virtual void Update()
     {
-        bool val = true;
         // This local hides the cubeposition field, so the field keeps its Start value while this
         // one tracks the formation's live x each frame.
         float cubeposition;
@@ -64,7 +63,7 @@ public class BirdGenerator : MonoBehaviour
         float moveHorizontal;
         moveHorizontal = amountToMoveH * Time.deltaTime;
         // This keeps a margin of 1 world unit inside the left edge before the formation turns.
-        if (cubeposition < (((leftmost + 1))))
+        if (cubeposition < leftmost + 1)
         {
             boolRight = true;
             boolLeft = false;
@@ -78,9 +77,9 @@ public class BirdGenerator : MonoBehaviour
             boolDown = true;
         }
 
-        if (boolLeft == val)
+        if (boolLeft)
             transform.Translate(Vector3.left * moveHorizontal, Space.World);
-        if (boolRight == val)
+        if (boolRight)
             transform.Translate(Vector3.right * moveHorizontal, Space.World);
     }
 }
