@@ -66,10 +66,9 @@ public class timeController : MonoBehaviour
 		if (currentName != string.Empty)
 		{
 			int highScore = 0;
-			string[] savedNames = PlayerPrefsX.GetStringArray("Names");
-			for (int i = 0; i < savedNames.Length; i++)
+			for (int i = 0; i < names.Length; i++)
 			{
-				if (savedNames[i] == currentName)
+				if (names[i] == currentName)
 				{
 					nameFound = 1;
 				}
